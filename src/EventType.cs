@@ -1,0 +1,9 @@
+public enum EventType {
+	LevelStart,
+	LevelEnd,
+	QuestPickup,
+	PickupPhone,
+	HeroesFound,
+	BossDeath,
+	ArenaEnd
+}

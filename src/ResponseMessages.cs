@@ -1,0 +1,1 @@
+public delegate void ResponseMessages(string selfMessage, string charMessage, string confirmation);

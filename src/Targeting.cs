@@ -1,0 +1,5 @@
+public enum Targeting {
+	AoE,
+	MostArmor,
+	Random
+}
