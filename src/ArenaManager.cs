@@ -368,6 +368,9 @@ public class ArenaManager : MonoBehaviour {
 	}
 
 	private void OnDestroy(){
+		// A second instance is destroyed in Awake before it finds the event manager.
+		if(EM == null)
+			return;
 		EM.RemoveListener(EventType.BossDeath, DropLoot);
 		EM.RemoveListener(EventType.ArenaEnd, OnArenaEnd);
 	}

@@ -42,9 +42,14 @@ public class AudioManager : MonoBehaviour {
 		foreach(Clipperino clip in clips){
 			if(clip.clipName == cName){
 				p.volume = clip.volume;
-				// PlayOneShot ignores loop, so setting it has no effect here.
+				// PlayOneShot ignores loop, so music is played as the source's own clip.
 				p.loop = music;
-				p.PlayOneShot(clip.clip);
+				if(music){
+					p.clip = clip.clip;
+					p.Play();
+				}else{
+					p.PlayOneShot(clip.clip);
+				}
 				return;
 			}
 		}

@@ -100,8 +100,7 @@ public class Loot : MonoBehaviour {
 	public void EndDrag(){
 		dragging = false;
 
-		// The first hero in range takes the drop; if none is in range the item stays where it was
-		// released.
+		// The first hero in range takes the drop; if none is in range the item returns to its anchor.
 		Hero[] heroes = FindObjectsOfType<Hero>();
 		foreach(Hero h in heroes){
 			float heroDist = Vector3.Distance(transform.position, h.transform.position);
@@ -110,6 +109,7 @@ public class Loot : MonoBehaviour {
 				return;
 			}
 		}
+		ReturnToAnchor();
 	}
 
 	private void ReturnToAnchor(){
@@ -128,8 +128,8 @@ public class Loot : MonoBehaviour {
 		// The hero link is set before the check, so this item already counts as given.
 		LM.CheckIfAllLootIsGiven();
 
-		CreateTooltip();
 		transform.position = h.transform.position;
+		CreateTooltip();
 	}
 
 	private bool CanGiveHero(Hero h){

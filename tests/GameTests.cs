@@ -126,6 +126,8 @@ public class GameTests {
 		Play("unhover 1");
 		Assert.Null(Object.FindObjectOfType<LootToolTip>());
 
+		Play("drag 1 400 400");
+		Assert.Equal(new Vector3(-60f, 0f, 0f), Object.FindObjectsOfType<Loot>()[0].transform.position);
 		string given = Play("drag 1 -100 -100");
 		Assert.Contains("GiveLoot ", given);
 		Assert.DoesNotContain("Distribute loot", given);

@@ -61,7 +61,9 @@ namespace UnityEngine {
 	public class AudioSource : Component {
 		public float volume = 1f;
 		public bool loop;
+		public AudioClip clip;
 		public void PlayOneShot(AudioClip clip){ Console.WriteLine("sound: " + clip.name + " at " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+		public void Play(){ PlayOneShot(clip); }
 		public void Stop(){ Console.WriteLine("sound: " + name + " stops"); }
 	}
 }
