@@ -90,7 +90,7 @@ public class ArenaManager : MonoBehaviour {
 		yield return StartCoroutine(Fade(true));
 		for(int i = 0;i < PM.partyMembers.Count;i++){
 
-			GameObject hGO = Instantiate(heroPrefab) as GameObject;
+			GameObject hGO = Instantiate(heroPrefab);
 			Transform hTrans = hGO.transform;
 			hTrans.SetParent(heroSection);
 			hTrans.localScale = Vector3.one;
@@ -166,7 +166,7 @@ public class ArenaManager : MonoBehaviour {
 	}
 
 	private IEnumerator StartBattle(){
-		GameObject bGO = Instantiate(bossPrefab) as GameObject;
+		GameObject bGO = Instantiate(bossPrefab);
 		Transform bTrans = bGO.transform;
 		bTrans.SetParent(bossSection);
 		bTrans.localScale = Vector3.one;
@@ -287,7 +287,7 @@ public class ArenaManager : MonoBehaviour {
 		ClearToolTips();
 		PlayerSection.SetActive(false);
 
-		GameObject lmGO = Instantiate(lootManagerPrefab) as GameObject;
+		GameObject lmGO = Instantiate(lootManagerPrefab);
 		Transform lmTrans = lmGO.transform;
 		lmTrans.SetParent(transform);
 		lmTrans.localPosition = Vector3.zero;

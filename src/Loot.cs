@@ -62,7 +62,7 @@ public class Loot : MonoBehaviour {
 
 	private void CreateTooltip(){
 		
-		currentTooltip = Instantiate(tooltipPrefab) as GameObject;
+		currentTooltip = Instantiate(tooltipPrefab);
 		Transform ttTrans = currentTooltip.transform;
 		ttTrans.SetParent(transform.parent);
 		ttTrans.localScale = Vector3.one;

@@ -23,7 +23,7 @@ public class LootManager : MonoBehaviour {
 
 	public void DropLoot(int count){
 		for(int i = 0;i < count;i++){
-			GameObject lGO = Instantiate(lootPrefab) as GameObject;
+			GameObject lGO = Instantiate(lootPrefab);
 			Transform lTrans = lGO.transform;
 			lTrans.SetParent(transform);
 			lTrans.localScale = Vector3.one;
