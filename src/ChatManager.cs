@@ -68,8 +68,7 @@ public class ChatManager : MonoBehaviour {
     public string OptionString(Response r) {
         // The cast relies on Response values matching optionStrings order, 0 Ignore through 6 Dirk
         // Pic.
-        int responseNumber = (int)r;
-        return optionStrings[responseNumber];
+        return optionStrings[(int)r];
     }
     public string InitalMessage(int trust) {
         // Random.Range with ints excludes the upper bound, so the column is 0, 1 or 2. A trust
@@ -106,7 +105,7 @@ public class ChatManager : MonoBehaviour {
         // Seduce (index 2) succeeds on half the draws: bumping the index to 3 reuses the Tonight
         // Only row for every table, so indices 0..6 must stay in the same order in optionStrings,
         // selfResponseMsg, charResponseMsg, ConfirmationMessage and ResponseEffects.
-        if (responseNumber == 2 && Random.Range(0f,1f) < 0.5f)
+        if (r == Response.Seduce && Random.Range(0f,1f) < 0.5f)
             responseNumber++;
         //set text messages to ones chosen by the index
         messages(selfResponseMsg[responseNumber,Random.Range(0,3)], 

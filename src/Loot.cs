@@ -68,8 +68,7 @@ public class Loot : MonoBehaviour {
 		ttTrans.localScale = Vector3.one;
 
 		// The offset of 75 is scaled, so on a canvas at 2x the tooltip sits 150 pixels above.
-		Vector3 p = transform.position + new Vector3(0f,75f,0f) * canvas.scaleFactor;
-		ttTrans.position = p;
+		ttTrans.position = transform.position + new Vector3(0f,75f,0f) * canvas.scaleFactor;
 		ttTrans.GetComponent<LootToolTip>().SetupToolTip(info);
 	}
 
