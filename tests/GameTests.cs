@@ -7,8 +7,9 @@ using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// One test a job, each on a new scene, played with the typed actions of the example. The tests of
-/// this class run one after another, as they share the stand-in's scene and the console.
+/// One test for each part of the game, each on a new scene, played with the typed actions of the
+/// example. The tests of this class run one after another, as they share the stand-in's scene and
+/// the console.
 /// </summary>
 public class GameTests {
 
