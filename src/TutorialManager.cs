@@ -194,10 +194,10 @@ public class TutorialManager : MonoBehaviour
 
     void DelayedTut(float delay, string text, bool button, Vector3 anchor)
     {
-        StartCoroutine(TurtorialAfterDelay(delay, text, button, anchor));
+        StartCoroutine(TutorialAfterDelay(delay, text, button, anchor));
     }
 
-    IEnumerator TurtorialAfterDelay(float delay, string text, bool button, Vector3 anchor)
+    IEnumerator TutorialAfterDelay(float delay, string text, bool button, Vector3 anchor)
     {
         yield return new WaitForSeconds(delay);
 
